@@ -1,0 +1,63 @@
+using UnityEngine;
+
+/// <summary>
+/// Swings back and forth around z between the begin and end angles.
+/// </summary>
+public class PendulumRotate : MonoBehaviour
+{
+
+    public float m_BeginAngleZ;
+    private float minAngleZ;
+    private float maxAngleZ;
+
+    public float m_Speed = 5f;
+    public float m_EndAngleZ = 180f;
+
+    private float m_directoin = -1f;
+
+
+    // Use this for initialization
+    void Start()
+    {
+        transform.rotation = Quaternion.Euler(0f, 0f, m_BeginAngleZ);
+
+        // It starts moving toward the end angle. minAngleZ and maxAngleZ are ordered whichever way
+        // round the two angles are given.
+        m_directoin = 1f;
+        minAngleZ = m_BeginAngleZ;
+        maxAngleZ = m_EndAngleZ;
+        if (m_BeginAngleZ > m_EndAngleZ)
+        {
+            m_directoin = -1f;
+            minAngleZ = m_EndAngleZ;
+            maxAngleZ = m_BeginAngleZ;
+        }
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        float rotAngle = m_directoin * (m_Speed * Time.deltaTime);
+        transform.Rotate(Vector3.forward * rotAngle);
+
+        float currentAngle = transform.rotation.eulerAngles.z;
+
+        // eulerAngles.z is in 0..360. It is mapped to -180..180 so negative limits work, for
+        // example 350 becomes -10.
+        if (currentAngle > 180f)
+        {
+            currentAngle -= 360f;
+        }
+
+        // The swing can pass a limit by up to one frame's step before reversing. At speed 5 and
+        // 0.02 s per frame, that is 0.1 degrees.
+        if (currentAngle <= minAngleZ)
+        {
+            m_directoin = 1f;
+        }
+        else if (currentAngle >= maxAngleZ)
+        {
+            m_directoin = -1f;
+        }
+    }
+}

@@ -1,0 +1,81 @@
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class UIPromo : MonoBehaviour
+{
+
+    SPromoInfo m_promoInfo;
+    public Image m_Pic;
+    public static GameObject Show(SPromoInfo promoInfo)
+    {
+        string uiName = promoInfo.IsBanner == 1 ? "UIPromo_Banner" : "UIPromo";
+        GameObject goTemp = GameObject.Find(uiName);
+        if (goTemp == null)
+        {
+            goTemp = Instantiate(Resources.Load(string.Format("Prefabs/{0}", uiName))) as GameObject;
+            goTemp.name = uiName;
+        }
+        else
+        {
+            goTemp.SetActive(true);
+        }
+  
+        UIPromo uipromo = goTemp.GetComponent<UIPromo>();
+        uipromo.ShowPromo(promoInfo);
+        return goTemp;
+    }
+
+    private void Start()
+    {
+        
+    }
+    // Update is called once per frame
+    void Update()
+    {
+        
+    }
+
+    public void OnClick_Close()
+    {
+        Destroy(gameObject);
+    }
+
+    public void OnClick_Pic()
+    {
+        if (m_promoInfo == null)
+        {
+            return;
+        }
+        Application.OpenURL(m_promoInfo.TargetUrl);
+    }
+
+    private IEnumerator ShowMyPromLocal(SPromoInfo promoInfo)
+    {
+        WWW www = new WWW("file:///" + promoInfo.PicPath);
+        yield return www;
+        if (www.error == null)
+        {
+
+            m_Pic.sprite = Sprite.Create(www.texture, new Rect(0, 0, www.texture.width, www.texture.height), new Vector2(0, 0));
+
+        }
+        else
+        {
+            Debug.Log(www.error);
+        }
+    }
+
+    public bool ShowPromo(SPromoInfo promoInfo)
+    {
+        if (File.Exists(promoInfo.PicPath))
+        {
+            m_promoInfo = promoInfo;
+            StartCoroutine(ShowMyPromLocal(promoInfo));
+            return true;
+        }
+        return false;
+    }
+}
