@@ -13,11 +13,11 @@ public class AxeBlade : MonoBehaviour
 	}
 
     /// <summary>
-    /// Only Wall collisions are forwarded from here.
+    /// Wall and Trap collisions are forwarded from here, as ProxyOnCollisionEnter handles both.
     /// </summary>
     private void OnCollisionEnter(Collision other)
     {
-        if(other.gameObject.tag == "Wall")
+        if(other.gameObject.tag == "Wall" || other.gameObject.tag == "Trap")
         {
             // The controller is moved under the blade first, because ProxyOnCollisionEnter uses
             // this transform as the effect position.
