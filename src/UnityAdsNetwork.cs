@@ -50,6 +50,7 @@ public class UnityAdsNetwork : BasicAdNetwork
             ShowOptions so = new ShowOptions();
             so.resultCallback = HandleShowResult;
             Advertisement.Show(placeId, so);
+            StartCoroutine(WaitForAd());
             Debug.Log("UnityAds ShowInterstitialAd");
             return true;
         }
@@ -68,6 +69,7 @@ public class UnityAdsNetwork : BasicAdNetwork
             ShowOptions so = new ShowOptions();
             so.resultCallback = HandleRewardedVideoShowResult;
             Advertisement.Show(placeId, so);
+            StartCoroutine(WaitForAd());
             return true;
         }
         else

@@ -41,6 +41,9 @@ public class MenuTests : EngineTest
         bool? rewarded = null;
         Assert.True(AdvertisementMgr.Instance.ShowRewardVideoAd(r => rewarded = r));
         Assert.True(rewarded);
+        Assert.Equal(0f, Time.timeScale);
+        Engine.Step();
+        Assert.Equal(1f, Time.timeScale);
         Assert.True(AdvertisementMgr.Instance.ShowInterstitialAd());
         Assert.False(network.ShowBannerAd());
     }

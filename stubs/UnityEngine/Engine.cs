@@ -58,6 +58,7 @@ namespace UnityEngine
             coroutines.Clear();
             delayed.Clear();
             Input.Clear();
+            Time.timeScale = 1f;
         }
 
         internal static void Wake(GameObject go)
