@@ -141,7 +141,7 @@ namespace UnityEngine
         public static KeyCode keyDown;
 
         public static bool GetMouseButtonDown(int button) => button == 0 && mouseDown;
-        public static bool GetKeyDown(KeyCode key) => key != KeyCode.None && key == keyDown;
+        public static bool GetKeyDown(KeyCode key) => key == keyDown;
 
         internal static void Clear()
         {

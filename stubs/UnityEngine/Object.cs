@@ -200,7 +200,6 @@ namespace UnityEngine
             set => localPosition = m_Parent == null ? value : value - m_Parent.position;
         }
 
-        public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
         public void Rotate(Vector3 eulers) => rotation = Quaternion.Euler(rotation.eulerAngles + eulers);
 
