@@ -42,9 +42,10 @@ public class PendulumRotate : MonoBehaviour
 
         float currentAngle = transform.rotation.eulerAngles.z;
 
-        // eulerAngles.z is in 0..360. It is mapped to -180..180 so negative limits work, for
-        // example 350 becomes -10.
-        if (currentAngle > 180f)
+        // eulerAngles.z is in 0..360. It is mapped to the 360 degrees around the middle of the
+        // swing so negative limits work: with limits -30 and 30, 350 becomes -10, and with limits 0
+        // and 180, 181 stays 181.
+        if (currentAngle > (minAngleZ + maxAngleZ) / 2f + 180f)
         {
             currentAngle -= 360f;
         }

@@ -10,24 +10,26 @@ public class PlayTests : EngineTest
     static AxeController Axe() => Object.FindObjectsOfType<AxeController>().Last();
     static UIGamePlay Ui() => Object.FindObjectOfType<UIGamePlay>();
 
-    [Fact]
-    public void PendulumSwingsBetweenItsAnglesAndTurnsAtEach()
+    [Theory]
+    [InlineData(30f, -30f)]
+    [InlineData(0f, 180f)]
+    public void PendulumSwingsBetweenItsAnglesAndTurnsAtEach(float begin, float end)
     {
         PendulumRotate pendulum = new GameObject("Pendulum").AddComponent<PendulumRotate>();
-        pendulum.m_BeginAngleZ = 30f;
-        pendulum.m_EndAngleZ = -30f;
-        pendulum.m_Speed = 60f;
-        float min = 0f, max = 0f;
-        for (int i = 0; i < 300; i++)
+        pendulum.m_BeginAngleZ = begin;
+        pendulum.m_EndAngleZ = end;
+        pendulum.m_Speed = 70f;
+        float low = Math.Min(begin, end), high = Math.Max(begin, end), min = begin, max = begin;
+        for (int i = 0; i < 400; i++)
         {
             Engine.Step();
             float z = pendulum.transform.rotation.eulerAngles.z;
-            z = z > 180f ? z - 360f : z;
+            z = z > 270f ? z - 360f : z;
             min = Math.Min(min, z);
             max = Math.Max(max, z);
         }
-        Assert.InRange(min, -31.01f, -30f);
-        Assert.InRange(max, 30f, 31.01f);
+        Assert.InRange(min, low - 1.2f, low);
+        Assert.InRange(max, high, high + 1.2f);
     }
 
     [Fact]
