@@ -146,7 +146,7 @@ public class AxeController : MonoBehaviour
             }
 
         }
-        else if(other.gameObject.tag == "Target" || other.gameObject.tag == "Danger")
+        else if((other.gameObject.tag == "Target" || other.gameObject.tag == "Danger") && hit == false)
         {
             hit = true;
             transform.localScale = new Vector3(1f, 1f, 1f);
@@ -207,9 +207,12 @@ public class AxeController : MonoBehaviour
                     hitParts[i].useGravity = true;
                     hitParts[i].constraints = RigidbodyConstraints.None;
                     // Parts are retagged Untagged, so debris can no longer count as Target or
-                    // Danger hits. Their grandparent is retagged too.
+                    // Danger hits. Their grandparent is retagged too, when there is one.
                     hitParts[i].tag = "Untagged";
-                    hitParts[i].transform.parent.transform.parent.tag = "Untagged";
+                    if (hitParts[i].transform.parent.transform.parent != null)
+                    {
+                        hitParts[i].transform.parent.transform.parent.tag = "Untagged";
+                    }
                     // Each part gets a random lift, a push toward -z, an explosion from its
                     // parent's position and a spin around y. It is removed after 5 seconds.
                     float forceUp = Random.Range(shatterUpForce.x, shatterUpForce.y);
@@ -255,7 +258,7 @@ public class AxeController : MonoBehaviour
             EZCameraShake.CameraShaker.Instance.ShakeOnce(3f, 7f, 0f, 0.8f);
 
         }
-        else if (other.gameObject.tag == "Boss")
+        else if (other.gameObject.tag == "Boss" && hit == false)
         {
             Debug.Log("BossHit");
 
@@ -306,7 +309,10 @@ public class AxeController : MonoBehaviour
                         hitParts[i].useGravity = true;
                         hitParts[i].constraints = RigidbodyConstraints.None;
                         hitParts[i].tag = "Untagged";
-                        hitParts[i].transform.parent.transform.parent.tag = "Untagged";
+                        if (hitParts[i].transform.parent.transform.parent != null)
+                        {
+                            hitParts[i].transform.parent.transform.parent.tag = "Untagged";
+                        }
 
                         float forceUp = Random.Range(shatterUpForce.x, shatterUpForce.y);
                         float forceFront = Random.Range(shatterFrontForce.x, shatterFrontForce.y);

@@ -136,6 +136,8 @@ public class PlayTests : EngineTest
         Assert.Null(GameObject.Find("Target1Mover").GetComponent<MovementScript>());
         Assert.Equal(10, PlayerPrefs.GetInt("BestScore"));
         Assert.False(Ui().win);
+        Scenes.Hit("Target2");
+        Assert.Equal("SCORE: 10", GameObject.Find("Score").GetComponent<Text>().text);
 
         Tap(0f, 0f);
         Scenes.Hit("Target2");
@@ -149,9 +151,12 @@ public class PlayTests : EngineTest
     public void HittingADangerLosesTheRound()
     {
         Load("Game");
+        Transform board = GameObject.Find("DangerBoard").transform;
+        board.parent = null;
         Tap(0f, 0f);
         Scenes.Hit("Danger");
         Assert.True(Ui().lose);
+        Assert.Same(board, Axe().transform.parent.parent);
         Tap(0f, 0f);
         Assert.Single(Object.FindObjectsOfType<AxeController>());
     }
