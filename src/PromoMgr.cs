@@ -36,9 +36,13 @@ public class PromoMgr : MonoBehaviour
 
     private void Awake()
     {
-        if (Instance)
+        if (Instance == this)
         {
             DontDestroyOnLoad(gameObject);
+        }
+        else
+        {
+            Destroy(gameObject);
         }
 
     }

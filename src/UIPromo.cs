@@ -24,7 +24,11 @@ public class UIPromo : MonoBehaviour
         }
   
         UIPromo uipromo = goTemp.GetComponent<UIPromo>();
-        uipromo.ShowPromo(promoInfo);
+        if (!uipromo.ShowPromo(promoInfo))
+        {
+            Destroy(goTemp);
+            return null;
+        }
         return goTemp;
     }
 

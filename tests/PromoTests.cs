@@ -34,6 +34,8 @@ public class PromoTests : EngineTest
         Assert.Equal("https://example.com/promo", Application.openedURL);
         ui.SendMessage("OnClick_Close");
         Assert.Null(GameObject.Find("UIPromo"));
+        Assert.Null(UIPromo.Show(new SPromoInfo { PicPath = "missing.png" }));
+        Assert.Null(GameObject.Find("UIPromo"));
     }
 
     [Fact]
@@ -53,6 +55,8 @@ public class PromoTests : EngineTest
         Picture("b.png", 2);
         Picture("c.png", 3);
         Load("MainMenu");
+        Load("MainMenu");
+        Assert.Single(Object.FindObjectsOfType<PromoMgr>());
         Assert.True(PromoMgr.Instance.ShowPromo());
         Assert.Equal(1, Shown("UIPromo"));
         Assert.True(PromoMgr.Instance.ShowPromo());
