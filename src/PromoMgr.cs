@@ -80,7 +80,7 @@ public class PromoMgr : MonoBehaviour
         string url = $"http://game.promo.example/index/index/promolist?AppID={Application.identifier}&lang={lang}";
 
 
-        WWW www = new WWW(url);
+        using WWW www = new WWW(url);
         yield return www;
 
         m_promoList.Clear();
@@ -89,7 +89,6 @@ public class PromoMgr : MonoBehaviour
         {
 
             jsonStr = www.text;
-            PlayerPrefs.SetString("promolist", www.text);
         }
         else
         {
@@ -106,6 +105,8 @@ public class PromoMgr : MonoBehaviour
         string msg = jdroot["msg"].ToString();
         if (state == "1")
         {
+            // Only a list that reads is kept for when the server can't be reached.
+            PlayerPrefs.SetString("promolist", jsonStr);
             JsonData jdpromolist = jdroot["data"];
             for (int i = 0; i < jdpromolist.Count; i++)
             {
@@ -137,7 +138,7 @@ public class PromoMgr : MonoBehaviour
         {
             yield break;
         }
-        WWW www = new WWW(promoInfo.PicUrl);
+        using WWW www = new WWW(promoInfo.PicUrl);
         Debug.Log("url:" + promoInfo.PicUrl);
         yield return www;
         if (www.error!=null)
@@ -147,7 +148,9 @@ public class PromoMgr : MonoBehaviour
         }
         else
         {
-            byte[] data = www.texture.EncodeToPNG();
+            Texture2D texture = www.texture;
+            byte[] data = texture.EncodeToPNG();
+            Destroy(texture);
             File.WriteAllBytes(promoInfo.PicPath, data);
 
         }

@@ -58,12 +58,13 @@ public class UIPromo : MonoBehaviour
 
     private IEnumerator ShowMyPromLocal(SPromoInfo promoInfo)
     {
-        WWW www = new WWW("file:///" + promoInfo.PicPath);
+        using WWW www = new WWW("file:///" + promoInfo.PicPath);
         yield return www;
         if (www.error == null)
         {
 
-            m_Pic.sprite = Sprite.Create(www.texture, new Rect(0, 0, www.texture.width, www.texture.height), new Vector2(0, 0));
+            Texture2D texture = www.texture;
+            m_Pic.sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0, 0));
 
         }
         else

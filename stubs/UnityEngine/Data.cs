@@ -102,7 +102,7 @@ namespace UnityEngine
     }
 
     /// <summary>Fetches http(s) URLs (HttpClient honours http_proxy) and file:// paths; a coroutine that yields it waits until it is done.</summary>
-    public class WWW
+    public class WWW : IDisposable
     {
         private static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
         private readonly Task<byte[]> fetch;
@@ -124,6 +124,7 @@ namespace UnityEngine
         public string error => !isDone ? "timed out" : fetch.IsFaulted ? fetch.Exception.GetBaseException().Message : null;
         public string text => Encoding.UTF8.GetString(fetch.Result);
         public Texture2D texture => new Texture2D(fetch.Result);
+        public void Dispose() { }
     }
 
     public class Texture : Object { }
