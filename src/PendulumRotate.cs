@@ -13,7 +13,7 @@ public class PendulumRotate : MonoBehaviour
     public float m_Speed = 5f;
     public float m_EndAngleZ = 180f;
 
-    private float m_directoin = -1f;
+    private float m_direction = -1f;
 
 
     // Use this for initialization
@@ -23,12 +23,12 @@ public class PendulumRotate : MonoBehaviour
 
         // It starts moving toward the end angle. minAngleZ and maxAngleZ are ordered whichever way
         // round the two angles are given.
-        m_directoin = 1f;
+        m_direction = 1f;
         minAngleZ = m_BeginAngleZ;
         maxAngleZ = m_EndAngleZ;
         if (m_BeginAngleZ > m_EndAngleZ)
         {
-            m_directoin = -1f;
+            m_direction = -1f;
             minAngleZ = m_EndAngleZ;
             maxAngleZ = m_BeginAngleZ;
         }
@@ -37,7 +37,7 @@ public class PendulumRotate : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        float rotAngle = m_directoin * (m_Speed * Time.deltaTime);
+        float rotAngle = m_direction * (m_Speed * Time.deltaTime);
         transform.Rotate(Vector3.forward * rotAngle);
 
         float currentAngle = transform.rotation.eulerAngles.z;
@@ -54,11 +54,11 @@ public class PendulumRotate : MonoBehaviour
         // 0.02 s per frame, that is 0.1 degrees.
         if (currentAngle <= minAngleZ)
         {
-            m_directoin = 1f;
+            m_direction = 1f;
         }
         else if (currentAngle >= maxAngleZ)
         {
-            m_directoin = -1f;
+            m_direction = -1f;
         }
     }
 }
