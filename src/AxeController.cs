@@ -57,7 +57,7 @@ public class AxeController : MonoBehaviour
         // plays the fire swing clip instead of the plain swing.
         if(destroyBoss != null)
         {
-            transform.GetChild(0).transform.GetChild(0).transform.GetChild(0).gameObject.SetActive(true);
+            transform.GetChild(0).GetChild(0).GetChild(0).gameObject.SetActive(true);
 
             aS.clip = fireSwing;
             aS.Play();
@@ -89,7 +89,7 @@ public class AxeController : MonoBehaviour
 
    public void ProxyOnCollisionEnter(GameObject other, Transform spawn)
     {
-        if (other.gameObject.tag == "Wall" || other.gameObject.tag == "Trap")
+        if (other.tag == "Wall" || other.tag == "Trap")
         {
             // Only the first wall or trap contact is handled. Later contacts while the axe falls
             // are ignored.
@@ -118,7 +118,7 @@ public class AxeController : MonoBehaviour
 
     public void ProxyOnTriggerEnter(GameObject other)
     {
-        if (other.gameObject.tag == "Wood")
+        if (other.tag == "Wood")
         {
             if (hit == false)
             {
@@ -127,11 +127,11 @@ public class AxeController : MonoBehaviour
                 transform.rotation = Quaternion.Euler(25f, 0f, 0f);
                 // The axe snaps to the tapped x,y and sits targetOffset in front of the wood. It
                 // looks embedded where the player tapped.
-                transform.position = new Vector3(clickPosition.x, clickPosition.y, other.gameObject.transform.position.z - targetOffset);
+                transform.position = new Vector3(clickPosition.x, clickPosition.y, other.transform.position.z - targetOffset);
                 rb.isKinematic = true;
                 // The axe's holder is reparented under the wood's parent, so the stuck axe moves
                 // with the wood.
-                transform.parent.parent = other.gameObject.transform.parent;
+                transform.parent.parent = other.transform.parent;
                 transform.parent.GetChild(1).GetComponent<BoxCollider>().isTrigger = true;
                 // The holder's second child becomes a trigger at once and is disabled 0.05 s
                 // later.
@@ -146,12 +146,12 @@ public class AxeController : MonoBehaviour
             }
 
         }
-        else if((other.gameObject.tag == "Target" || other.gameObject.tag == "Danger") && hit == false)
+        else if((other.tag == "Target" || other.tag == "Danger") && hit == false)
         {
             hit = true;
             transform.localScale = new Vector3(1f, 1f, 1f);
 
-            if (other.gameObject.tag == "Danger")
+            if (other.tag == "Danger")
             {
                 // The lose flag stops GameController from taking further taps.
                 bc.lose = true;
@@ -166,7 +166,7 @@ public class AxeController : MonoBehaviour
                 aSource.clip = dangerHitSound[Random.Range(0, dangerHitSound.Length)];
                 aSource.Play();
 
-                Destroy(go.gameObject, aSource.clip.length);
+                Destroy(go, aSource.clip.length);
             }
             else
             {
@@ -180,16 +180,16 @@ public class AxeController : MonoBehaviour
                 aSource.clip = targetHitSound[Random.Range(0, targetHitSound.Length)];
                 aSource.Play();
 
-                Destroy(go.gameObject, aSource.clip.length);
+                Destroy(go, aSource.clip.length);
             }
 
             transform.rotation = Quaternion.Euler(25f, 0f, 0f);
-            transform.position = new Vector3(clickPosition.x, clickPosition.y, other.gameObject.transform.position.z - targetOffset);
+            transform.position = new Vector3(clickPosition.x, clickPosition.y, other.transform.position.z - targetOffset);
             rb.isKinematic = true;
 
             // This shatters every rigidbody under the hit piece's parent. Player-tagged bodies are
             // left alone.
-            Rigidbody[] hitParts = other.gameObject.transform.parent.transform.GetComponentsInChildren<Rigidbody>();
+            Rigidbody[] hitParts = other.transform.parent.GetComponentsInChildren<Rigidbody>();
 
             for (int i = 0; i < hitParts.Length; i++)
             {
@@ -209,9 +209,9 @@ public class AxeController : MonoBehaviour
                     // Parts are retagged Untagged, so debris can no longer count as Target or
                     // Danger hits. Their grandparent is retagged too, when there is one.
                     hitParts[i].tag = "Untagged";
-                    if (hitParts[i].transform.parent.transform.parent != null)
+                    if (hitParts[i].transform.parent.parent != null)
                     {
-                        hitParts[i].transform.parent.transform.parent.tag = "Untagged";
+                        hitParts[i].transform.parent.parent.tag = "Untagged";
                     }
                     // Each part gets a random lift, a push toward -z, an explosion from its
                     // parent's position and a spin around y. It is removed after 5 seconds.
@@ -220,7 +220,7 @@ public class AxeController : MonoBehaviour
                     float explForce = Random.Range(explosionForce.x, explosionForce.y);
                     float torqueForce = Random.Range(torque.x, torque.y);
                     hitParts[i].AddForce(new Vector3(0, forceUp, -forceFront));
-                    hitParts[i].AddExplosionForce(explForce, hitParts[i].transform.parent.transform.position, explosionRadius);
+                    hitParts[i].AddExplosionForce(explForce, hitParts[i].transform.parent.position, explosionRadius);
                     hitParts[i].AddTorque(Vector3.up * torqueForce);
                     Destroy(hitParts[i].gameObject, 5f);
                 }
@@ -228,7 +228,7 @@ public class AxeController : MonoBehaviour
 
             // Movement on any ancestor is stopped, including its iTween, unless marked
             // dontDestroy, so tweens no longer drive the shattered pieces.
-            MovementScript[] movingPart = other.gameObject.GetComponentsInParent<MovementScript>();
+            MovementScript[] movingPart = other.GetComponentsInParent<MovementScript>();
             if (movingPart.Length > 0)
             {
                 for (int j = 0; j < movingPart.Length; j++)
@@ -243,13 +243,13 @@ public class AxeController : MonoBehaviour
 
             // The axe attaches to the hit piece's grandparent when there is one, otherwise to its
             // parent.
-            if (other.transform.transform.parent.transform.parent != null)
+            if (other.transform.parent.parent != null)
             {
-                transform.parent.parent = other.gameObject.transform.parent.transform.parent;
+                transform.parent.parent = other.transform.parent.parent;
             }
             else
             {
-                transform.parent.parent = other.gameObject.transform.parent;
+                transform.parent.parent = other.transform.parent;
             }
 
             transform.parent.GetChild(1).GetComponent<BoxCollider>().enabled = false;
@@ -258,14 +258,14 @@ public class AxeController : MonoBehaviour
             EZCameraShake.CameraShaker.Instance.ShakeOnce(3f, 7f, 0f, 0.8f);
 
         }
-        else if (other.gameObject.tag == "Boss" && hit == false)
+        else if (other.tag == "Boss" && hit == false)
         {
             Debug.Log("BossHit");
 
             // Each hit subtracts the boss's damage from its health. The slider mirrors the health
             // and is hidden only when it reads exactly 0.
-            other.gameObject.GetComponentInParent<BossScript>().health -= other.gameObject.GetComponentInParent<BossScript>().damage;
-            bc.bossSlider.value = other.gameObject.GetComponentInParent<BossScript>().health;
+            other.GetComponentInParent<BossScript>().health -= other.GetComponentInParent<BossScript>().damage;
+            bc.bossSlider.value = other.GetComponentInParent<BossScript>().health;
 
             if(bc.bossSlider.value == 0f)
             {
@@ -277,11 +277,11 @@ public class AxeController : MonoBehaviour
             transform.rotation = Quaternion.Euler(25f, 0f, 0f);
             // bossOffset (default 3) is used instead of targetOffset for the depth in front of the
             // boss.
-            transform.position = new Vector3(clickPosition.x, clickPosition.y, other.gameObject.transform.position.z - bossOffset);
+            transform.position = new Vector3(clickPosition.x, clickPosition.y, other.transform.position.z - bossOffset);
             rb.isKinematic = true;
 
             transform.parent.GetChild(1).GetComponent<BoxCollider>().enabled = false;
-            transform.parent.parent = other.gameObject.transform.parent.transform.parent;
+            transform.parent.parent = other.transform.parent.parent;
             Instantiate(targetParticles, transform.GetChild(0).GetChild(0).position, Quaternion.identity);
 
             GameObject go = new GameObject("HitSound");
@@ -291,16 +291,16 @@ public class AxeController : MonoBehaviour
             aSource.clip = targetHitSound[Random.Range(0, targetHitSound.Length)];
             aSource.Play();
 
-            Destroy(go.gameObject, aSource.clip.length);
+            Destroy(go, aSource.clip.length);
 
             // At zero or below, the boss is shattered like a target, the danger sound plays, and
             // every Player-tagged object is destroyed.
-            if (other.gameObject.GetComponentInParent<BossScript>().health <= 0f)
+            if (other.GetComponentInParent<BossScript>().health <= 0f)
             {
 
                 Instantiate(bossParticle, other.transform.parent.position, Quaternion.identity);
 
-                Rigidbody[] hitParts = other.gameObject.transform.parent.transform.GetComponentsInChildren<Rigidbody>();
+                Rigidbody[] hitParts = other.transform.parent.GetComponentsInChildren<Rigidbody>();
 
                 for (int i = 0; i < hitParts.Length; i++)
                 {
@@ -309,9 +309,9 @@ public class AxeController : MonoBehaviour
                         hitParts[i].useGravity = true;
                         hitParts[i].constraints = RigidbodyConstraints.None;
                         hitParts[i].tag = "Untagged";
-                        if (hitParts[i].transform.parent.transform.parent != null)
+                        if (hitParts[i].transform.parent.parent != null)
                         {
-                            hitParts[i].transform.parent.transform.parent.tag = "Untagged";
+                            hitParts[i].transform.parent.parent.tag = "Untagged";
                         }
 
                         float forceUp = Random.Range(shatterUpForce.x, shatterUpForce.y);
@@ -319,7 +319,7 @@ public class AxeController : MonoBehaviour
                         float explForce = Random.Range(explosionForce.x, explosionForce.y);
                         float torqueForce = Random.Range(torque.x, torque.y);
                         hitParts[i].AddForce(new Vector3(0, forceUp, -forceFront));
-                        hitParts[i].AddExplosionForce(explForce, hitParts[i].transform.parent.transform.position, explosionRadius);
+                        hitParts[i].AddExplosionForce(explForce, hitParts[i].transform.parent.position, explosionRadius);
                         hitParts[i].AddTorque(Vector3.up * torqueForce);
 
                         Destroy(hitParts[i].gameObject, 5f);
@@ -333,17 +333,17 @@ public class AxeController : MonoBehaviour
                 aSource1.clip = dangerHitSound[Random.Range(0, dangerHitSound.Length)];
                 aSource1.Play();
 
-                Destroy(go1.gameObject, aSource1.clip.length);
+                Destroy(go1, aSource1.clip.length);
 
                 GameObject[] players = GameObject.FindGameObjectsWithTag("Player");
 
                 for (int i = 0; i < players.Length; i++)
                 {
-                    Destroy(players[i].gameObject);
+                    Destroy(players[i]);
                 }
 
 
-                MovementScript[] movingPart = other.gameObject.GetComponentsInParent<MovementScript>();
+                MovementScript[] movingPart = other.GetComponentsInParent<MovementScript>();
                 if (movingPart.Length > 0)
                 {
                     for (int j = 0; j < movingPart.Length; j++)
