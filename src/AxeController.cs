@@ -51,11 +51,11 @@ public class AxeController : MonoBehaviour
 
         aS = GetComponent<AudioSource>();
 
-        GameObject destroyBoss = GameObject.FindGameObjectWithTag("BossParent");
+        GameObject bossParent = GameObject.FindGameObjectWithTag("BossParent");
 
         // When a BossParent exists, the axe shows the third-level child of its first child and
         // plays the fire swing clip instead of the plain swing.
-        if(destroyBoss != null)
+        if(bossParent != null)
         {
             transform.GetChild(0).GetChild(0).GetChild(0).gameObject.SetActive(true);
 
