@@ -16,7 +16,7 @@ public class TargetEmitter : MonoBehaviour
 
     void CreateTarget()
     {
-        GameObject obj = (GameObject)Instantiate(m_Target,transform.position,Quaternion.identity);
+        GameObject obj = Instantiate(m_Target,transform.position,Quaternion.identity);
         // Copies inherit the template's inactive state, so each must be shown.
         obj.SetActive(true);
         var target = obj.AddComponent<DestroySelf>();
