@@ -24,9 +24,9 @@ public class GameInit : MonoBehaviour
         }
 
         // These loads are only started. GameData.Load below does not wait for them.
-        CCSVFile<CTblConfig>.Instance.LoadAsync(string.Format("Data/Config.csv"));
+        CCSVFile<CTblConfig>.Instance.LoadAsync("Data/Config.csv");
         CCSVFile<CTblString>.Instance.LoadAsync(string.Format("Data/lang/{0}.csv", UtilityV2.GetLanguage(systemLanguage)));
-        CCSVFile<CTblForbiddenWord>.Instance.LoadAsync(string.Format("Data/ForbiddenWord.csv"));
+        CCSVFile<CTblForbiddenWord>.Instance.LoadAsync("Data/ForbiddenWord.csv");
 
       
         hasLoaded = true;
