@@ -87,7 +87,7 @@ public class GameData : Singleton<GameData>
         LevelSelected = PlayerPrefs.GetInt("LevelSelected", 1);
         BestScore = PlayerPrefs.GetInt("BestScore", 0);
         Coin = PlayerPrefs.GetInt("Coin", 0);
-        SoundOn = PlayerPrefs.GetInt("SoundOn", 1) == 1 ? true : false;
+        SoundOn = PlayerPrefs.GetInt("SoundOn", 1) == 1;
         CannonSelected = PlayerPrefs.GetInt("CannonSelected", 0);
 
         // Unlocks are stored as ints joined by ";". For example, [0, 3, 5] is stored as "0;3;5".
@@ -128,7 +128,7 @@ public class GameData : Singleton<GameData>
         PlayerPrefs.SetInt("Coin", Coin);
         PlayerPrefs.SetInt("CannonSelected", CannonSelected);
         PlayerPrefs.SetInt("BestScore", BestScore);
-        PlayerPrefs.SetInt("SoundOn", SoundOn == true ? 1 : 0);
+        PlayerPrefs.SetInt("SoundOn", SoundOn ? 1 : 0);
 
         string heroUnlockList = string.Empty;
         for (int i = 0; i < CannonUnlockList.Count; i++)
