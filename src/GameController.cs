@@ -16,8 +16,8 @@ public class GameController : MonoBehaviour {
 
     void Start()
     {
-        GameObject uIGamePlayObj = Instantiate(Resources.Load("Prefabs/UI/UIGamePlay")) as GameObject;
-        m_UIGamePlay = uIGamePlayObj.GetComponent<UIGamePlay>();
+        GameObject uiGamePlayObj = Instantiate(Resources.Load("Prefabs/UI/UIGamePlay")) as GameObject;
+        m_UIGamePlay = uiGamePlayObj.GetComponent<UIGamePlay>();
     }
 
     void Update () 
